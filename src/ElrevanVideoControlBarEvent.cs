@@ -1,0 +1,143 @@
+using UnityEngine;
+
+//----------
+public interface IElrevanVideoControlBar {
+	void Trigger();
+	void PlayPause(GameObject obj);
+	void Stop(GameObject obj);
+	void Setup(GameObject obj);
+	void Lock(GameObject obj);
+
+	void GazeFocus(bool b, GameObject obj);
+	void GazeSliderBar(bool b);
+	void SeekTo();
+	void ChangeVies();
+	void VolChange(float vol);
+	void Change2D3D();
+	void ClickSettingExit();
+	void ClickSettingQulity(int qulity);
+	void ClickMute();
+}
+
+
+
+
+
+
+
+
+/// <summary>
+/// Forwards UI events from controls to whichever bar is registered in videobarcallback; each call
+/// needs a bar enabled first.
+/// </summary>
+public class ElrevanVideoControlBarEvent : MonoBehaviour {
+	public static IElrevanVideoControlBar videobarcallback;
+	GameObject focus;
+
+	public static bool bTest;
+	public static bool btest2;
+
+	void OnEnable() {
+
+	}
+
+	void OnDisable() {
+
+	}
+
+	// Use this for initialization
+	void Start() {
+		bTest = true;
+		btest2 = false;
+	}
+
+	// Update is called once per frame
+	void Update() {
+
+	}
+
+	public void ClickTrigger() {
+		videobarcallback.Trigger();
+	}
+
+	public void ClickPlayPause() {
+		videobarcallback.PlayPause(this.gameObject);
+	}
+
+	public void ClikcStop() {
+		videobarcallback.Stop(this.gameObject);
+	}
+
+	public void ClickSetup() {
+		videobarcallback.Setup(this.gameObject);
+	}
+
+	public void ClickLock() {
+		Debug.Log("ClickLock");
+		videobarcallback.Lock(this.gameObject);
+	}
+
+	public void GazeIn(bool b) {
+		videobarcallback.GazeFocus(b, this.gameObject);
+	}
+
+	public void GazeOut() {
+		
+	}
+
+	public void GazeSliderBar(bool b) {
+		videobarcallback.GazeSliderBar(b);
+	}
+	public void SliderBarSeek() {
+		videobarcallback.SeekTo();
+	}
+
+	/// <summary>
+	/// Toggles the bar on every second call only.
+	/// </summary>
+	public void videoManagerGaze() {
+		bTest = !bTest;
+		if (bTest) {
+			ClickTrigger();
+		}
+	}
+
+	/// <summary>
+	/// Toggles only when gaze returns after having left, so a gaze that stays put does not toggle
+	/// again.
+	/// </summary>
+	public void videoManagerGazeIn() {
+		if (btest2) ClickTrigger();
+		btest2 = false;
+	}
+	public void videoManagerGazeOut() {
+		btest2 = true;
+	}
+
+	public void changeView() {
+		videobarcallback.ChangeVies();
+	}
+	public void volup() {
+		videobarcallback.VolChange(0.05f);
+	}
+	public void voldown() {
+		videobarcallback.VolChange(-0.05f);
+	}
+
+	public void view2d3d() {
+		videobarcallback.Change2D3D();
+	}
+
+	public void ClickSettingExit() {
+		videobarcallback.ClickSettingExit();
+	}
+
+	public void ClickSettingQulity(int qulity) {
+		videobarcallback.ClickSettingQulity(qulity);
+	}
+
+	public void ClickMute() {
+		videobarcallback.ClickMute();
+	}
+
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ElrevanVideoSetupPage : MonoBehaviour {
+	public Toggle[] QulitySet=new Toggle[4];
+
+
+	// Use this for initialization
+	void Start() {
+
+	}
+
+	void OnEnable() {
+		int qulity = PlayerPrefs.GetInt("Setting_Qulity");
+		// Stored quality values start at 2, mapping onto toggles 0..3; values outside 2..5,
+		// including 0 when unset, would index out of range.
+		QulitySet[qulity - 2].isOn = true;
+		Debug.Log("QulityUI SET : " + qulity);
+	}
+
+	// Update is called once per frame
+	void Update() {
+
+	}
+}
