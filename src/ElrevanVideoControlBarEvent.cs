@@ -1,31 +1,5 @@
 using UnityEngine;
 
-//----------
-public interface IElrevanVideoControlBar {
-	void Trigger();
-	void PlayPause(GameObject obj);
-	void Stop(GameObject obj);
-	void Setup(GameObject obj);
-	void Lock(GameObject obj);
-
-	void GazeFocus(bool b, GameObject obj);
-	void GazeSliderBar(bool b);
-	void SeekTo();
-	void ChangeVies();
-	void VolChange(float vol);
-	void Change2D3D();
-	void ClickSettingExit();
-	void ClickSettingQulity(int qulity);
-	void ClickMute();
-}
-
-
-
-
-
-
-
-
 /// <summary>
 /// Forwards UI events from controls to whichever bar is registered in videobarcallback; each call
 /// needs a bar enabled first.
