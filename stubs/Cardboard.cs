@@ -50,4 +50,11 @@ public class GazeInputModule : MonoBehaviour {
 	public static GazeMode gazeModeStatic = GazeMode.exit;
 	/// <summary>"NoGaze" while nothing is gazed at.</summary>
 	public static string gazeTagStatic = "NoGaze";
+
+	/// <summary>Nothing gazed at: so it starts, and so it is once a scene's objects are gone.</summary>
+	internal static void Clear() {
+		raycastPosition = new Vector2(0, 0);
+		gazeModeStatic = GazeMode.exit;
+		gazeTagStatic = "NoGaze";
+	}
 }
