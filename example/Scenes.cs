@@ -13,6 +13,9 @@ public static class Scenes {
 		Host.Register("CinemaPlay", Player);
 		Host.Register("NonoPlay", Player);
 		Host.Register("RomPlayer", Player);
+		Host.Register("Start", StartScreen);
+		Host.Register("Virtual_Art_Space_test", ArtSpace);
+		Host.Register("Test", Test);
 	}
 
 	static GameObject Obj(string name, GameObject parent = null, bool active = true) {
@@ -179,5 +182,66 @@ public static class Scenes {
 		ElrevanVideoControlBarEvent ev = Add<ElrevanVideoControlBarEvent>(go);
 		Session.Bind(go, click == null ? null : (Action)(() => click(ev)), gaze == null ? (Action<bool>)ev.GazeIn : gazeIn => gaze(ev, gazeIn));
 		return go;
+	}
+
+	static void StartScreen() {
+		ElrevanStartControl start = Add<ElrevanStartControl>(Obj("StartControl"));
+		start.startImage = Obj("StartImage", null, false);
+		start.iconImage = Obj("Icon", null, false);
+		start.iconImageForHead = Obj("IconForHead", null, false);
+		start.notePage = Obj("NotePage", null, false);
+		Session.Bind(start.notePage, start.ClickNotePageSkip, null);
+		Session.Bind(Obj("Skip", start.startImage), start.ClickSkip, null);
+		Session.Bind(Obj("App1", start.startImage), () => start.ClickAppIcon(1), null);
+		Session.Bind(Obj("App2", start.startImage), () => start.ClickAppIcon(2), null);
+	}
+
+	static void ArtSpace() {
+		GameObject head = Rig().transform.GetChild(0).gameObject;
+		GameObject gazePoint = Obj("GazePoint", head);
+		Add<MeshRenderer>(gazePoint);
+		GameObject photo = Obj("Photo");
+		SelectControl select = Add<SelectControl>(photo);
+		select.photoControlBar = Obj("PhotoBar", photo);
+		select.bottomBtn_recenter = Obj("RecenterBottom", photo, false);
+
+		ElrevanGazePointControl pointer = Add<ElrevanGazePointControl>(Obj("GazePointControl"));
+		pointer.headObj = head;
+		pointer.gazePointObj = gazePoint;
+		pointer.SlideControlObj = Obj("SlideControl", null, false);
+		pointer.SphereControlObj = Obj("SphereControl", null, false);
+		pointer.centerScale = Obj("CenterScale");
+		pointer.recenterBtn = Obj("Recenter", null, false);
+		Session.Bind(pointer.recenterBtn, () => Cardboard.SDK.Recenter(), null);
+
+		ElrevanCanvasForHelpInfo help = Add<ElrevanCanvasForHelpInfo>(Obj("Help"));
+		help.ControlObj = photo;
+		Session.Bind(Obj("HelpRecenter", help.gameObject), help.ClickRecneter, null);
+		ElrevanImageFlip flip = Add<ElrevanImageFlip>(Obj("Image"));
+		Session.Bind(Obj("FlipX"), flip.ClickFlipX, null);
+		Session.Bind(Obj("FlipY"), flip.ClickFlipY, null);
+		GameObject sphere = Obj("Sphere");
+		Add<MeshRenderer>(sphere);
+		Add<LoadImg>(sphere).targetSphere = sphere;
+		GameObject bar = Obj("MessageBar");
+		Label("Text", bar);
+		Add<ElrevanMessageBar>(bar);
+	}
+
+	static void Test() {
+		Add<ElrevanDriftTEST>(Obj("DriftTest"));
+		GameObject fps = Obj("FPSDisplay");
+		MPMP player = Add<MPMP>(fps);
+		player.videoPath = "/sdcard/test.mp4";
+		Add<FPSDisplay>(fps).player = player;
+		Add<cubeGo>(Obj("Cube"));
+		test_ImagesSelect images = Add<test_ImagesSelect>(Obj("ImagesSelect"));
+		for (int i = 0; i < 6; i++) {
+			images.imagesfile[i] = Obj("Image" + i, images.gameObject);
+			Add<RawImage>(images.imagesfile[i]);
+		}
+		images.imagesPlan = Obj("Grid", images.gameObject);
+		for (int i = 0; i < 24; i++) Add<RawImage>(Obj("Cell" + i, images.imagesPlan));
+		Add<NewBehaviourScript>(Obj("NewBehaviourScript"));
 	}
 }
