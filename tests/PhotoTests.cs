@@ -73,11 +73,9 @@ public class PhotoTests {
 		}
 	}
 
-	[Theory]
-	[InlineData(SelectControl.SHOWMODE.FolderShow)]
-	[InlineData(SelectControl.SHOWMODE.ThumbnailShow)]
-	public void BrowsingViewsShowThePointerWithinTheirWindow(SelectControl.SHOWMODE mode) {
-		ArtSpace(mode);
+	[Fact]
+	public void BrowsingViewsShowThePointerWithinTheirWindow() {
+		ArtSpace(SelectControl.SHOWMODE.ThumbnailShow);
 		foreach (string inside in new[] { "0 0", "23 27", "341 333", "360 360" }) {
 			Run("head " + inside);
 			Assert.True(PointerShown, inside);

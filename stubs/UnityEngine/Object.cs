@@ -13,10 +13,6 @@ namespace UnityEngine {
 			return !ReferenceEquals(o, null) && !o.destroyed;
 		}
 
-		public static void Destroy(Object o) {
-			Host.doomed.Add(o);
-		}
-
 		public static void DestroyObject(Object o) {
 			Host.doomed.Add(o);
 		}
@@ -141,10 +137,7 @@ namespace UnityEngine {
 			localScale = new Vector3(1, 1, 1);
 		}
 
-		public Transform parent {
-			get { return up; }
-			set { SetParent(value); }
-		}
+		public Transform parent { get { return up; } }
 
 		public void SetParent(Transform p) {
 			if (up != null) up.children.Remove(this);
