@@ -53,17 +53,20 @@ public static class Session {
 				break;
 			case "click":
 				if (w.Length == 1) Input.submit = true;
-				else Bound(clicks, w[1])();
+				else Host.Handle(Bound(clicks, w[1]));
 				break;
 			case "gaze":
 				bool enter = w[2] == "in";
 				if (w.Length > 3) GazeInputModule.raycastPosition = new Vector2(float.Parse(w[3]), 1);
 				GazeInputModule.gazeModeStatic = enter ? GazeInputModule.GazeMode.enter : GazeInputModule.GazeMode.exit;
 				GazeInputModule.gazeTagStatic = enter ? w[1] : "NoGaze";
-				Bound(gazes, w[1])(enter);
+				Action<bool> gaze = Bound(gazes, w[1]);
+				Host.Handle(() => gaze(enter));
 				break;
 			case "head":
-				Host.Find("Head").transform.localEulerAngles = new Vector3(float.Parse(w[1]), float.Parse(w[2]), 0);
+				GameObject head = Host.Find("Head");
+				if (!head) throw new KeyNotFoundException("Head");
+				if (head.GetComponent<CardboardHead>().trackRotation) head.transform.localEulerAngles = new Vector3(float.Parse(w[1]), float.Parse(w[2]), 0);
 				break;
 			case "tilt":
 				Input.acceleration = new Vector3(float.Parse(w[1]), float.Parse(w[2]), float.Parse(w[3]));

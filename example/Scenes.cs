@@ -58,7 +58,7 @@ public static class Scenes {
 		control.CamOBJ = Rig();
 		control.canvasDrew = Obj("Canvas");
 		for (int i = 0; i < 6; i++) {
-			GameObject video = Obj("Video" + i, control.canvasDrew);
+			GameObject video = Obj("Video" + i, control.canvasDrew, false);
 			Add<RawImage>(video);
 			Label("Title", video);
 			Obj("Highlight", video, false);
@@ -168,6 +168,10 @@ public static class Scenes {
 				ev.ClickSettingQulity(level);
 			}));
 		}
+		// One toggle group: turning one level on turns the other three off.
+		foreach (Toggle t in quality) t.onValueChanged.AddListener(on => {
+			if (on) foreach (Toggle other in quality) other.isOn = other == t;
+		});
 		Add<ElrevanVideoSetupPage>(bar.SettingPanel).QulitySet = quality;
 		ElrevanQulityUIset ui = Add<ElrevanQulityUIset>(bar.SettingPanel);
 		typeof(ElrevanQulityUIset).GetField("Qulity", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ui, quality);

@@ -246,7 +246,7 @@ public class ElrevanVideoControlBar : MonoBehaviour,IElrevanVideoControlBar {
 			int sktime = PlayerPrefs.GetInt("SeekTime");
 			VideoManager.SeekTo((float)sktime);
 
-			VideoManager.volume = PlayerPrefs.GetFloat("SetVolume");
+			VideoManager.volume = PlayerPrefs.GetFloat("SetVolume", VideoManager.volume);
 
 			// Quality 0 means never set; 3 is stored as the default and applied the next time this
 			// setup runs.

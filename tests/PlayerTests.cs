@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -80,16 +81,18 @@ public class PlayerTests {
 	[Fact]
 	public void VolumeStepsClampAndMuteRestores() {
 		Play();
-		Run("click", "click VolUp", "click VolUp", "click VolUp");
+		Run("click");
 		Image fill = Find("VolValue").GetComponent<Image>();
-		Assert.Equal(0.15f, fill.fillAmount, 3);
-		Assert.Equal(0.15f, PlayerPrefs.GetFloat("SetVolume"), 3);
+		Assert.Equal(1f, fill.fillAmount);
+		Run("click VolUp", "click VolDown", "click VolDown", "click VolDown");
+		Assert.Equal(0.85f, fill.fillAmount, 3);
+		Assert.Equal(0.85f, PlayerPrefs.GetFloat("SetVolume"), 3);
 		Run("click Mute");
 		Assert.Equal(0f, fill.fillAmount);
 		Assert.Equal("icon_mute_small", Find("VolIcon").GetComponent<Image>().sprite.name);
 		Run("click Mute");
-		Assert.Equal(0.15f, fill.fillAmount, 3);
-		Run("click VolDown", "click VolDown", "click VolDown", "click VolDown");
+		Assert.Equal(0.85f, fill.fillAmount, 3);
+		Run(Enumerable.Repeat("click VolDown", 18).ToArray());
 		Assert.Equal(0f, fill.fillAmount);
 		Assert.Equal("icon_mute_small", Find("VolIcon").GetComponent<Image>().sprite.name);
 	}
@@ -144,6 +147,7 @@ public class PlayerTests {
 		Assert.True(Shown("SettingPanel"));
 		Assert.True(Find("Quality3").GetComponent<Toggle>().isOn);
 		Run("click Quality4");
+		Assert.False(Find("Quality3").GetComponent<Toggle>().isOn);
 		Assert.Equal(0.6f, Scale, 3);
 		Assert.Equal(4, PlayerPrefs.GetInt("Setting_Qulity"));
 		Run("click Quality2", "click SettingExit");
@@ -171,20 +175,22 @@ public class PlayerTests {
 		Run("head 20 30", "click", "click Lock");
 		CardboardHead head = Find("Head").GetComponent<CardboardHead>();
 		Assert.False(head.trackRotation || head.trackPosition);
-		Assert.Equal(0f, head.transform.localEulerAngles.x);
 		Assert.False(Shown("Bar"));
-		Run("click", "click Lock");
+		Run("head 10 20");
+		Assert.Equal(0f, head.transform.localEulerAngles.x);
+		Run("click", "click Lock", "head 10 20");
 		Assert.True(head.trackRotation && head.trackPosition);
+		Assert.Equal(10f, head.transform.localEulerAngles.x);
 	}
 
 	[Fact]
 	public void ViewSwitchesBetweenCinemaAndNonoAndResumesAtTheSavedSecond() {
 		Play();
-		Run("click", "click VolUp", "wait 10", "click View");
+		Run("click", "click VolDown", "wait 10", "click View");
 		Assert.Equal("NonoPlay", Application.loadedLevelName);
 		Run("wait 0.05", "click");
 		Assert.Equal("00:10", Text("Videotimer"));
-		Assert.Equal(0.05f, Find("VolValue").GetComponent<Image>().fillAmount, 3);
+		Assert.Equal(0.95f, Find("VolValue").GetComponent<Image>().fillAmount, 3);
 		Run("click View");
 		Assert.Equal("CinemaPlay", Application.loadedLevelName);
 	}

@@ -7,8 +7,9 @@ public class VideoSelectTests {
 	[Fact]
 	public void SplashCountsTheLoadThenOkOpensVideoSelect() {
 		Storage();
-		Open("Splash", "wait 0.05");
-		Assert.Equal("Loading...(20 % )", Text("OK", 0));
+		Open("Splash", "click OK", "wait 0.05");
+		Assert.IsType<System.NullReferenceException>(Assert.Single(Host.errors));
+		Assert.Equal("Loading...(30 % )", Text("OK", 0));
 		Run("wait 0.2");
 		Assert.Equal("OK", Text("OK", 0));
 		Run("click OK");
@@ -49,6 +50,7 @@ public class VideoSelectTests {
 		Storage();
 		Open("VideoSelect", "wait 0.1");
 		Assert.False(Shown("Prev") || Shown("Next"));
+		Assert.DoesNotContain("  Video", Run("show"));
 		Assert.Equal("0", Text("Pages", 0));
 		Assert.Equal("0", Text("Pages", 2));
 	}
