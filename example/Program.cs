@@ -57,10 +57,10 @@ public static class Session {
 				break;
 			case "gaze":
 				bool enter = w[2] == "in";
+				Action<bool> gaze = Bound(gazes, w[1]);
 				if (w.Length > 3) GazeInputModule.raycastPosition = new Vector2(float.Parse(w[3]), 1);
 				GazeInputModule.gazeModeStatic = enter ? GazeInputModule.GazeMode.enter : GazeInputModule.GazeMode.exit;
-				GazeInputModule.gazeTagStatic = enter ? w[1] : "NoGaze";
-				Action<bool> gaze = Bound(gazes, w[1]);
+				GazeInputModule.gazeTagStatic = enter ? Host.Find(w[1]).tag : "NoGaze";
 				Host.Handle(() => gaze(enter));
 				break;
 			case "head":

@@ -113,10 +113,11 @@ public static class Scenes {
 	static void Player() {
 		GameObject head = Rig().transform.GetChild(0).gameObject;
 		MPMP player = Add<MPMP>(Obj("VideoManager"));
+		// The video surface is no control: its tag tells the bar's gaze checks so.
 		Control("Screen", null, null, (ev, gazeIn) => {
 			if (gazeIn) ev.videoManagerGazeIn();
 			else ev.videoManagerGazeOut();
-		}, false);
+		}, false).tag = "NoGaze";
 
 		GameObject setting = Obj("Setting");
 		Elrevan2D3DCoontrol layout = Add<Elrevan2D3DCoontrol>(setting);

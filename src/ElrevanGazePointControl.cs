@@ -122,7 +122,7 @@ public class ElrevanGazePointControl : MonoBehaviour {
                                 if (!centerOnce)
                                 {
                                     centerOnce = true;
-                                    StartCoroutine(MoveCenter());
+                                    StartCoroutine("MoveCenter");
                                 }
                             }
                         }
@@ -133,7 +133,7 @@ public class ElrevanGazePointControl : MonoBehaviour {
                             if (!centerBackOnce)
                             {
                                 centerBackOnce = true;
-                                StartCoroutine(MoveCenterBack());
+                                StartCoroutine("MoveCenterBack");
                             }
                         }
                     }
@@ -144,7 +144,7 @@ public class ElrevanGazePointControl : MonoBehaviour {
                         if (!centerBackOnce)
                         {
                             centerBackOnce = true;
-                            StartCoroutine(MoveCenterBack());
+                            StartCoroutine("MoveCenterBack");
                         }
                     }
                     break;
@@ -186,7 +186,7 @@ public class ElrevanGazePointControl : MonoBehaviour {
     /// </summary>
     IEnumerator MoveCenter()
     {
-        StopCoroutine(MoveCenterBack());
+        StopCoroutine("MoveCenterBack");
         float size =centerScale.transform.localPosition.z;
         while (size >= -2.3f)
         {
@@ -212,7 +212,7 @@ public class ElrevanGazePointControl : MonoBehaviour {
     /// </summary>
     IEnumerator MoveCenterBack()
     {
-        StopCoroutine(MoveCenter());
+        StopCoroutine("MoveCenter");
         float size = centerScale.transform.localPosition.z;
         while (size <= 0)
         {

@@ -187,6 +187,9 @@ public class ElrevanQualityControl : MonoBehaviour {
             GameObject.FindObjectOfType<StereoController>().UpdateStereoValues();
             FrameScanTime = 0.6f;
             CountFPS = 0;
+            // A scan still waiting or counting from an earlier Auto ends, so only one loop runs.
+            StopCoroutine("AutoQulityUpdate");
+            CountFPSflag = false;
             AutoQulityUpdateFlag = true;
             AutoQulityUpdateStart = true;
         }

@@ -170,25 +170,29 @@ public class ElrevanVideoControl : MonoBehaviour ,IElrevanVideoControl
 	}
 	private bool stopFlag;
 	public void loadcurrentThumbnailThreadTEST(){
-		
+		string[] paths = ElrevanVideoButton.videoPaths;
 		for (int i=0; i<6; i++) {
 			// Lets a caller cancel a load partway; the flag clears itself so the next load runs.
 			if (stopFlag) {
 				stopFlag=false;	//clean flag and stop
 				break;
 			}
-			if (ElrevanVideoButton.videoPaths [i] != "Null") {
+			if (paths != ElrevanVideoButton.videoPaths) {
+				break;	//a page change since this load began ends it
+			}
+			if (paths [i] != "Null") {
 
 				// Attaching and detaching around each call keeps this pool thread registered with
 				// the JVM only while Java is called.
 				AndroidJNI.AttachCurrentThread();
-				byte[] result = GetJavaObject().Call<byte[]> ("getVideoThumbnail", new object[]{ElrevanVideoButton.videoPaths [i]});
+				byte[] result = GetJavaObject().Call<byte[]> ("getVideoThumbnail", new object[]{paths [i]});
 				AndroidJNI.DetachCurrentThread();
 				
 				if (result.Length != 0) {
 					// Textures and UI can be touched only on the main thread, so the result is
-					// passed back through Loom.
+					// passed back through Loom; a result for a page no longer shown is dropped.
 					Loom.DispatchToMainThread(() => {
+						if (paths != ElrevanVideoButton.videoPaths) return;
 						Texture2D tex = new Texture2D (100, 100);
 						tex.LoadImage (result);
 						// The lambda captures i, and the loop may have moved on by the time it
@@ -199,6 +203,7 @@ public class ElrevanVideoControl : MonoBehaviour ,IElrevanVideoControl
 
 				} else {
 					Loom.DispatchToMainThread(() => {
+						if (paths != ElrevanVideoButton.videoPaths) return;
 						videoSelects [i].GetComponent<RawImage> ().texture = noPreview ;
 						return;
 					},true,true);
@@ -256,6 +261,7 @@ public class ElrevanVideoControl : MonoBehaviour ,IElrevanVideoControl
 				prevPage.SetActive (false);
 			}
 			
+			nextPage.SetActive (true);
 			if (videoPageList.totalpage == 1) {
 				nextPage.SetActive (false);
 			}
@@ -344,8 +350,8 @@ public class ElrevanVideoControl : MonoBehaviour ,IElrevanVideoControl
 			}
 		}
 
-		// Each page change starts a new thread, and earlier threads are not stopped, so their late
-		// results can overwrite slots.
+		// Each page change starts a new thread; an earlier one stops at its next slot and its late
+		// results are dropped.
 		Loom.StartSingleThread(loadcurrentThumbnailThreadTEST,System.Threading.ThreadPriority.Normal,true);
 
 	}

@@ -222,7 +222,7 @@ public class ElrevanVideoControlBar : MonoBehaviour,IElrevanVideoControlBar {
 		}
 
 		if (Input.GetButtonDown("Submit") || Input.GetMouseButtonDown(0)
-		    || keyEvent == 10 || Input.GetKey(KeyCode.KeypadEnter)) {
+		    || keyEvent == 10 || Input.GetKeyDown(KeyCode.KeypadEnter)) {
 			// Click toggles the bar only when gaze is on no control, so clicking a button does not
 			// also hide the bar.
 			if (GazeInputModule.gazeModeStatic == GazeInputModule.GazeMode.exit || GazeInputModule.gazeTagStatic == "NoGaze") {
@@ -259,10 +259,10 @@ public class ElrevanVideoControlBar : MonoBehaviour,IElrevanVideoControlBar {
 			}
 		}
 
-		// Auto-hide: when the timeout passes, the timer is extended while gaze is on no control,
+		// Auto-hide: when the timeout passes, the timer is extended while gaze is on a control,
 		// otherwise the bar is toggled off.
 		if (Time.realtimeSinceStartup > fCurrentLokkTime && bCanvasBarTrigger == true) {
-			if (GazeInputModule.gazeTagStatic == "NoGaze") {
+			if (GazeInputModule.gazeTagStatic != "NoGaze") {
 				fCurrentLokkTime = Time.realtimeSinceStartup + closeBarTimer;
 			} else {
 				bCanvasBarTrigger = true; Trigger();

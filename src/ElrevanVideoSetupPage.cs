@@ -11,9 +11,9 @@ public class ElrevanVideoSetupPage : MonoBehaviour {
 	}
 
 	void OnEnable() {
-		int qulity = PlayerPrefs.GetInt("Setting_Qulity");
-		// Stored quality values start at 2, mapping onto toggles 0..3; values outside 2..5,
-		// including 0 when unset, would index out of range.
+		int qulity = PlayerPrefs.GetInt("Setting_Qulity", 3);
+		// Stored quality values start at 2, mapping onto toggles 0..3; unset reads as 3, the
+		// default that the player's first-play setup stores.
 		QulitySet[qulity - 2].isOn = true;
 		Debug.Log("QulityUI SET : " + qulity);
 	}

@@ -8,6 +8,7 @@ public class FPSDisplay : MonoBehaviour
 	bool GuiEnable = true;
 
 	int frameCount = 100;
+	int lastTouchCount = 0;
 	GUIStyle gs = new GUIStyle();
 	// Use this for initialization
 	void Start ()
@@ -42,12 +43,13 @@ public class FPSDisplay : MonoBehaviour
 			GuiEnable = !GuiEnable;
 		}
 
-		// Any touch reloads the player every frame it lasts.
-		if (Input.touchCount > 0 || Input.GetKeyDown(KeyCode.L))
+		// A touch reloads the player once, on the frame it begins.
+		if ((Input.touchCount > 0 && lastTouchCount == 0) || Input.GetKeyDown(KeyCode.L))
 		{
 			player.Load();
 
 		}
+		lastTouchCount = Input.touchCount;
 
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{

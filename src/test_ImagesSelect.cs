@@ -72,6 +72,7 @@ public class test_ImagesSelect : MonoBehaviour {
 			WWW loadpic = new WWW("file://"+ ImagesPathString[i]);
 			yield return loadpic;
 			imagesfile[i].GetComponent<RawImage> ().texture = loadpic.texture;
+			loadpic.Dispose();
 		}
 	}
 
@@ -127,7 +128,11 @@ public class test_ImagesSelect : MonoBehaviour {
 			if (result.Length != 0) {
 				Texture2D tex = new Texture2D (100, 100);
 				tex.LoadImage (result);
-				// Wraps into 30 cells, so image 45 lands in cell 15 and overwrites image 15.
+				// Wraps into 30 cells, so image 45 lands in cell 15 and replaces image 15, whose
+				// texture is destroyed.
+				if (i >= 30) {
+					Destroy (imagesPlan.transform.GetChild (i % 30).GetComponent<RawImage> ().texture);
+				}
 				imagesPlan.transform.GetChild (i % 30).GetComponent<RawImage> ().texture = tex;
 				totalThumbPic ++;
 			} else {
@@ -162,6 +167,9 @@ public class test_ImagesSelect : MonoBehaviour {
 				{
 					tex.LoadImage (jpi.ThumbnailData);
 					totalThumbPic ++;
+					if (i >= 30) {
+						Destroy (imagesPlan.transform.GetChild (i % 30).GetComponent<RawImage> ().texture);
+					}
 					imagesPlan.transform.GetChild (i % 30).GetComponent<RawImage> ().texture = tex;
 				}
 				else
@@ -198,10 +206,20 @@ public class test_ImagesSelect : MonoBehaviour {
 			WWW loadpic = new WWW("file://"+ ImagesPathString[i]);
 			yield return loadpic;
 			Texture2D tex = loadpic.texture;
-			// Apply uploads the changed texture before it is shown.
+			loadpic.Dispose();
+			// Resize leaves the pixels undefined, so the image is sampled down to 100x100 first and
+			// set back after; Apply uploads the changed texture before it is shown.
+			Color[] pixels = new Color[100 * 100];
+			for (int p = 0; p < pixels.Length; p++) {
+				pixels[p] = tex.GetPixelBilinear((p % 100 + 0.5f) / 100, (p / 100 + 0.5f) / 100);
+			}
 			if (tex.Resize(100, 100)) {
+				tex.SetPixels(pixels);
 				tex.Apply();
 				Debug.Log ("resize");
+				if (i >= 30) {
+					Destroy (imagesPlan.transform.GetChild (i % 30).GetComponent<RawImage> ().texture);
+				}
 				imagesPlan.transform.GetChild (i % 30).GetComponent<RawImage> ().texture = tex;
 			} else {
 				Debug.Log ("no resize");
@@ -225,7 +243,11 @@ public class test_ImagesSelect : MonoBehaviour {
 			if (result.Length != 0) {
 				Texture2D tex = new Texture2D (100, 100);
 				tex.LoadImage (result);
-				// Needs at least 24 children under imagesPlan; image 30 shows in cell 6.
+				// Needs at least 24 children under imagesPlan; image 30 shows in cell 6, and the
+				// texture of image 6 that it replaces is destroyed.
+				if (i >= 24) {
+					Destroy (imagesPlan.transform.GetChild (i % 24).GetComponent<RawImage> ().texture);
+				}
 				imagesPlan.transform.GetChild (i % 24).GetComponent<RawImage> ().texture = tex;
 				totalThumbPic++;
 			} else {

@@ -48,7 +48,7 @@ public class GazeInputModule : MonoBehaviour {
 	/// <summary>x is the gazed point along the slider, y its length.</summary>
 	public static Vector2 raycastPosition;
 	public static GazeMode gazeModeStatic = GazeMode.exit;
-	/// <summary>"NoGaze" while nothing is gazed at.</summary>
+	/// <summary>The gazed object's tag; "NoGaze" while nothing is gazed at.</summary>
 	public static string gazeTagStatic = "NoGaze";
 
 	/// <summary>Nothing gazed at: so it starts, and so it is once a scene's objects are gone.</summary>

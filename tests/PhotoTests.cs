@@ -202,8 +202,8 @@ public class TestSceneTests {
 		Assert.False(player.IsPlaying());
 		Run("key l");
 		Assert.Equal(125.5f, player.GetDuration());
-		Run("touch 1", "wait 1");
-		Assert.Equal(0f, player.GetCurrentPosition());
+		Run("wait 1", "touch 1", "wait 1");
+		Assert.Equal(1f, player.GetCurrentPosition(), 1);
 		Run("key escape");
 		Assert.True(Host.stopped);
 	}

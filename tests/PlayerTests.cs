@@ -26,7 +26,7 @@ public class PlayerTests {
 		Assert.Equal("02:05", Text("VideoDuration"));
 		Assert.Equal("00:05", Text("Videotimer"));
 		Assert.Equal(5f / 125, Find("Slider").GetComponent<Slider>().value, 3);
-		Run("wait 5");
+		Run("gaze Stop in", "wait 5");
 		Assert.True(Shown("Bar"));
 		Assert.Empty(Host.errors);
 	}
@@ -142,6 +142,9 @@ public class PlayerTests {
 
 	[Fact]
 	public void QualityLevelsApplyAndTheSettingPanelShowsTheStoredOne() {
+		Storage("Movies/still.mp4=still.png");
+		Open("VideoSelect", "wait 0.1", "click Video0", "click 2D", "wait 0.05", "click", "click Setup");
+		Assert.True(Find("Quality3").GetComponent<Toggle>().isOn);
 		Play();
 		Run("click", "click Setup");
 		Assert.True(Shown("SettingPanel"));

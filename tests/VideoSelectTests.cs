@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 using static App;
@@ -57,7 +58,7 @@ public class VideoSelectTests {
 
 	[Fact]
 	public void PagesTurnByClickGazeAndArrowKeys() {
-		Storage(Videos(13));
+		Storage(Videos(13).Concat(new[] { "Movies/clip_07.png=still.png" }).ToArray());
 		Open("VideoSelect", "wait 0.1", "click Next");
 		Assert.Equal("2", Text("Pages", 0));
 		Assert.True(Shown("Prev"));
@@ -74,6 +75,10 @@ public class VideoSelectTests {
 		Run("gaze Next out", "gaze Video2 in");
 		Assert.Equal("icon_arrow_r", Texture("Next"));
 		Assert.True(Find("Video2").transform.GetChild(1).gameObject.activeSelf);
+		Run("wait 0.2", "click Next");
+		Thread.Sleep(200);
+		Run("click Prev");
+		Assert.Equal("icon_loading", Texture("Video1"));
 	}
 
 	[Fact]
@@ -84,6 +89,7 @@ public class VideoSelectTests {
 		Run("resume", "wait 0.1");
 		Assert.Equal("1", Text("Pages", 0));
 		Assert.Equal("3", Text("Pages", 2));
+		Assert.True(Shown("Next"));
 	}
 
 	[Fact]

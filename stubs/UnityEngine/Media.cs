@@ -65,6 +65,14 @@ namespace UnityEngine {
 			return true;
 		}
 
+		/// <summary>No pixels are kept here (nothing is decoded or drawn): every pixel reads clear.</summary>
+		public Color GetPixelBilinear(float u, float v) {
+			return new Color();
+		}
+
+		public void SetPixels(Color[] colors) {
+		}
+
 		public void Apply() {
 		}
 	}
@@ -99,5 +107,8 @@ namespace UnityEngine {
 
 		public Texture2D texture { get; private set; }
 		public bool isDone { get { return true; } }
+
+		public void Dispose() {
+		}
 	}
 }

@@ -13,6 +13,10 @@ namespace UnityEngine {
 			return !ReferenceEquals(o, null) && !o.destroyed;
 		}
 
+		public static void Destroy(Object o) {
+			Host.doomed.Add(o);
+		}
+
 		public static void DestroyObject(Object o) {
 			Host.doomed.Add(o);
 		}
@@ -36,6 +40,7 @@ namespace UnityEngine {
 		internal readonly List<Component> components = new List<Component>();
 		internal bool kept;
 		bool active = true;
+		public string tag = "Untagged";
 
 		public GameObject(string name) {
 			this.name = name;
@@ -110,17 +115,25 @@ namespace UnityEngine {
 		/// Runs the routine to its first yield now, then once a frame while what it yielded is ready.
 		/// </summary>
 		public void StartCoroutine(IEnumerator routine) {
-			Routine r = new Routine(routine);
+			Launch(new Routine(routine));
+		}
+
+		public void StartCoroutine(string methodName) {
+			Launch(new Routine((IEnumerator)Host.Method(GetType(), methodName).Invoke(this, null)) { name = methodName });
+		}
+
+		void Launch(Routine r) {
 			routines.Add(r);
 			Host.Step(this, r);
 		}
 
-		public void StartCoroutine(string methodName) {
-			StartCoroutine((IEnumerator)Host.Method(GetType(), methodName).Invoke(this, null));
-		}
-
 		public void StopCoroutine(IEnumerator routine) {
 			routines.RemoveAll(r => r.first == routine);
+		}
+
+		/// <summary>Stops the routines started under that method's name.</summary>
+		public void StopCoroutine(string methodName) {
+			routines.RemoveAll(r => r.name == methodName);
 		}
 
 		public void StopAllCoroutines() {
