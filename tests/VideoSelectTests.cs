@@ -76,7 +76,7 @@ public class VideoSelectTests {
 		Assert.Equal("icon_arrow_r", Texture("Next"));
 		Assert.True(Find("Video2").transform.GetChild(1).gameObject.activeSelf);
 		Run("wait 0.2", "click Next");
-		Thread.Sleep(200);
+		Thread.Sleep(200); // the page-2 load has clip_07's still queued for the main thread
 		Run("click Prev");
 		Assert.Equal("icon_loading", Texture("Video1"));
 	}
