@@ -60,16 +60,16 @@ public class ElrevanVideoControlBar : MonoBehaviour,IElrevanVideoControlBar {
 	public static bool bCanvasBarTrigger;
 
 	private bool bPlayStatus;
-	private bool bGazeSliderBarStarus;
-	private bool bUpdatPassTimeThread;
+	private bool bGazeSliderBarStatus;
+	private bool bUpdatePassTimeThread;
 
-	private bool bGazeSliderBarStarus2;
-	private bool bUpdatPassTimeThread2;
+	private bool bGazeSliderBarStatus2;
+	private bool bUpdatePassTimeThread2;
 
 	private bool bGazeSliderBarDelay;
 	private bool bGazeSliderBarDelay2;
 
-	private float fCurrentLokkTime;
+	private float fCloseBarTime;
 	public static float fGazeDelay = 0.2f;
 
 	private bool bHeadRotationStatus;
@@ -112,11 +112,11 @@ public class ElrevanVideoControlBar : MonoBehaviour,IElrevanVideoControlBar {
 
 		bCanvasBarTrigger = false;
 		bPlayStatus = true;
-		bUpdatPassTimeThread = false;
-		bGazeSliderBarStarus = false;
+		bUpdatePassTimeThread = false;
+		bGazeSliderBarStatus = false;
 
-		bUpdatPassTimeThread2 = false;
-		bGazeSliderBarStarus2 = false;
+		bUpdatePassTimeThread2 = false;
+		bGazeSliderBarStatus2 = false;
 
 		bGazeSliderBarDelay = false;
 		bGazeSliderBarDelay2 = false;
@@ -132,9 +132,7 @@ public class ElrevanVideoControlBar : MonoBehaviour,IElrevanVideoControlBar {
 		UnityEngine.Debug.Log("videomanager  start");
 
 
-		string getvf = PlayerPrefs.GetString("videoPath");
-
-		VideoManager.videoPath = getvf;
+		VideoManager.videoPath = PlayerPrefs.GetString("videoPath");
 		VideoManager.Load();
 
 
@@ -162,23 +160,23 @@ public class ElrevanVideoControlBar : MonoBehaviour,IElrevanVideoControlBar {
 	/// Refreshes slider and elapsed time, then after one second sets its flag again so Update
 	/// restarts it; the loop runs only while both pass-time flags and the bar are on.
 	/// </summary>
-	IEnumerator updatPassTimeThread() {
+	IEnumerator updatePassTimeThread() {
 		iNowTime = (int)VideoManager.GetCurrentPosition();
 		// Slider is a 0..1 fraction, e.g. 30 s of 120 s gives 0.25.
-		SliderBar.GetComponent<Slider>().value = (float)iNowTime / (float)iDuration;
+		SliderBar.GetComponent<Slider>().value = (float)iNowTime / iDuration;
 		Videotimer.GetComponent<Text>().text = TimeToStr(iNowTime);
 		yield return new WaitForSeconds(1.0f);
-		bUpdatPassTimeThread = true;
+		bUpdatePassTimeThread = true;
 	}
 
-	IEnumerator updatTargetTimeThread() {
+	IEnumerator updateTargetTimeThread() {
 		// raycastPosition x over y gives the gazed fraction of the bar; at 0.5 on a 120 s video
 		// the preview reads 01:00.
 		float seek = GazeInputModule.raycastPosition.x / GazeInputModule.raycastPosition.y;
-		int seektime = (int)((float)iDuration * seek);
+		int seektime = (int)(iDuration * seek);
 		Videotimer.GetComponent<Text>().text = TimeToStr(seektime);
 		yield return new WaitForSeconds(0.1f);
-		bGazeSliderBarStarus = true;
+		bGazeSliderBarStatus = true;
 	}
 
 	/// <summary>
@@ -187,12 +185,12 @@ public class ElrevanVideoControlBar : MonoBehaviour,IElrevanVideoControlBar {
 	/// </summary>
 	IEnumerator GazeBarDelayThread() {
 		yield return new WaitForSeconds(fGazeDelay);
-		fCurrentLokkTime = Time.realtimeSinceStartup + closeBarTimer;
+		fCloseBarTime = Time.realtimeSinceStartup + closeBarTimer;
 		if (bGazeSliderBarDelay2) {
-			bUpdatPassTimeThread2 = false;
-			bUpdatPassTimeThread = false;
-			bGazeSliderBarStarus2 = true;
-			bGazeSliderBarStarus = true;
+			bUpdatePassTimeThread2 = false;
+			bUpdatePassTimeThread = false;
+			bGazeSliderBarStatus2 = true;
+			bGazeSliderBarStatus = true;
 		}
 	}
 
@@ -206,14 +204,14 @@ public class ElrevanVideoControlBar : MonoBehaviour,IElrevanVideoControlBar {
 		// Each pair of flags gates one coroutine: the first flag is cleared here and set again by
 		// the coroutine, the second is the on/off switch set by the UI, so at most one copy of
 		// each coroutine is pending.
-		if (bUpdatPassTimeThread && bUpdatPassTimeThread2 && bCanvasBarTrigger) {
-			StartCoroutine("updatPassTimeThread");
-			bUpdatPassTimeThread = false;
+		if (bUpdatePassTimeThread && bUpdatePassTimeThread2 && bCanvasBarTrigger) {
+			StartCoroutine("updatePassTimeThread");
+			bUpdatePassTimeThread = false;
 		}
 
-		if (bGazeSliderBarStarus && bGazeSliderBarStarus2 && bCanvasBarTrigger) {
-			StartCoroutine("updatTargetTimeThread");
-			bGazeSliderBarStarus = false;
+		if (bGazeSliderBarStatus && bGazeSliderBarStatus2 && bCanvasBarTrigger) {
+			StartCoroutine("updateTargetTimeThread");
+			bGazeSliderBarStatus = false;
 		}
 
 		if (bGazeSliderBarDelay && bGazeSliderBarDelay2 && bCanvasBarTrigger) {
@@ -243,8 +241,7 @@ public class ElrevanVideoControlBar : MonoBehaviour,IElrevanVideoControlBar {
 		if (VideoManager.IsPlaying() && fseek == false) {
 			func2d3d(flag2d3d);
 			fseek = true;
-			int sktime = PlayerPrefs.GetInt("SeekTime");
-			VideoManager.SeekTo((float)sktime);
+			VideoManager.SeekTo(PlayerPrefs.GetInt("SeekTime"));
 
 			VideoManager.volume = PlayerPrefs.GetFloat("SetVolume", VideoManager.volume);
 
@@ -261,9 +258,9 @@ public class ElrevanVideoControlBar : MonoBehaviour,IElrevanVideoControlBar {
 
 		// Auto-hide: when the timeout passes, the timer is extended while gaze is on a control,
 		// otherwise the bar is toggled off.
-		if (Time.realtimeSinceStartup > fCurrentLokkTime && bCanvasBarTrigger == true) {
+		if (Time.realtimeSinceStartup > fCloseBarTime && bCanvasBarTrigger == true) {
 			if (GazeInputModule.gazeTagStatic != "NoGaze") {
-				fCurrentLokkTime = Time.realtimeSinceStartup + closeBarTimer;
+				fCloseBarTime = Time.realtimeSinceStartup + closeBarTimer;
 			} else {
 				bCanvasBarTrigger = true; Trigger();
 			}
@@ -297,8 +294,8 @@ public class ElrevanVideoControlBar : MonoBehaviour,IElrevanVideoControlBar {
 	public void Trigger() {
 		bCanvasBarTrigger = !bCanvasBarTrigger;
 		CanvasBar.SetActive(bCanvasBarTrigger);
-		bGazeSliderBarStarus2 = false;
-		bGazeSliderBarStarus = false;
+		bGazeSliderBarStatus2 = false;
+		bGazeSliderBarStatus = false;
 
 		SettingPanel.SetActive(false);
 
@@ -308,7 +305,6 @@ public class ElrevanVideoControlBar : MonoBehaviour,IElrevanVideoControlBar {
 			// Keeps the part after the last '/'; with no '/' LastIndexOf gives -1, so index 0
 			// keeps the whole path.
 			int index = sVideoName.LastIndexOf("/") + 1;
-			int Length = sVideoName.Length - index;
 			sVideoName = sVideoName.Substring(index);
 
 			iDuration = (int)VideoManager.GetDuration();
@@ -318,17 +314,17 @@ public class ElrevanVideoControlBar : MonoBehaviour,IElrevanVideoControlBar {
 			VideoDuration.GetComponent<Text>().text = TimeToStr(iDuration);
 			Videotimer.GetComponent<Text>().text = TimeToStr(iNowTime);
 
-			bUpdatPassTimeThread2 = true;
-			bUpdatPassTimeThread = true;
-			fCurrentLokkTime = Time.realtimeSinceStartup + closeBarTimer;
+			bUpdatePassTimeThread2 = true;
+			bUpdatePassTimeThread = true;
+			fCloseBarTime = Time.realtimeSinceStartup + closeBarTimer;
 
 			gazePointDisappear.wakeupNow = true;
 
 			volvalue.GetComponent<Image>().fillAmount = VideoManager.volume;
 		}
 		else {
-			bUpdatPassTimeThread2 = false;
-			bUpdatPassTimeThread = false;
+			bUpdatePassTimeThread2 = false;
+			bUpdatePassTimeThread = false;
 		}
 	}
 
@@ -336,22 +332,22 @@ public class ElrevanVideoControlBar : MonoBehaviour,IElrevanVideoControlBar {
 		// bPlayStatus is toggled locally, not read from the player, so it can drift if playback
 		// state changes elsewhere.
 		bPlayStatus = !bPlayStatus;
-		fCurrentLokkTime = Time.realtimeSinceStartup + closeBarTimer;
+		fCloseBarTime = Time.realtimeSinceStartup + closeBarTimer;
 		if (bPlayStatus) {
 			VideoManager.Play();
 			PlayPauseButton.GetComponent<RawImage>().texture = tPauseIcon;
-			bGazeSliderBarStarus2 = false;
-			bGazeSliderBarStarus = false;
-			bUpdatPassTimeThread2 = true;
-			bUpdatPassTimeThread = true;
+			bGazeSliderBarStatus2 = false;
+			bGazeSliderBarStatus = false;
+			bUpdatePassTimeThread2 = true;
+			bUpdatePassTimeThread = true;
 		}
 		else {
 			VideoManager.Pause();
 			PlayPauseButton.GetComponent<RawImage>().texture = tPlayIcon;
-			bGazeSliderBarStarus2 = false;
-			bGazeSliderBarStarus = false;
-			bUpdatPassTimeThread2 = false;
-			bUpdatPassTimeThread = false;
+			bGazeSliderBarStatus2 = false;
+			bGazeSliderBarStatus = false;
+			bUpdatePassTimeThread2 = false;
+			bUpdatePassTimeThread = false;
 		}
 	}
 
@@ -378,7 +374,7 @@ public class ElrevanVideoControlBar : MonoBehaviour,IElrevanVideoControlBar {
 			HeadOBJ.transform.localEulerAngles = new Vector3(0, 0, 0);
 			HeadOBJ.transform.localPosition = new Vector3(0, 0, 0);
 		}
-		fCurrentLokkTime = Time.realtimeSinceStartup + closeBarTimer;
+		fCloseBarTime = Time.realtimeSinceStartup + closeBarTimer;
 		LockOBJ.transform.GetChild(0).gameObject.SetActive(false);
 		// Set to true so the following Trigger toggles it to false and hides the bar.
 		bCanvasBarTrigger = true;
@@ -392,23 +388,23 @@ public class ElrevanVideoControlBar : MonoBehaviour,IElrevanVideoControlBar {
 	/// </summary>
 	public string TimeToStr(int sec) {
 
-		int[] timeCounte = new int[2];
-		timeCounte[0] = sec;
-		string[] Timeing = new string[3];
+		int[] timeCount = new int[2];
+		timeCount[0] = sec;
+		string[] timeText = new string[3];
 
-		timeCounte[1] = timeCounte[0] / 60;
-		timeCounte[0] %= 60;
+		timeCount[1] = timeCount[0] / 60;
+		timeCount[0] %= 60;
 
 		for (int i = 0; i < 2; i++) {
-			if (timeCounte[i] < 10) {
-				Timeing[i] = "0" + timeCounte[i];
+			if (timeCount[i] < 10) {
+				timeText[i] = "0" + timeCount[i];
 			}
 			else {
-				Timeing[i] = "" + timeCounte[i];
+				timeText[i] = "" + timeCount[i];
 			}
 		}
 
-		return Timeing[1] + ":" + Timeing[0];
+		return timeText[1] + ":" + timeText[0];
 	}
 
 	/// <summary>
@@ -422,16 +418,16 @@ public class ElrevanVideoControlBar : MonoBehaviour,IElrevanVideoControlBar {
 		}
 		else {
 			bGazeSliderBarDelay2 = false;
-			bGazeSliderBarStarus = false;
-			bUpdatPassTimeThread = true;
-			bUpdatPassTimeThread2 = true;
-			bGazeSliderBarStarus2 = false;
+			bGazeSliderBarStatus = false;
+			bUpdatePassTimeThread = true;
+			bUpdatePassTimeThread2 = true;
+			bGazeSliderBarStatus2 = false;
 		}
 	}
 
 	public void SeekTo() {
 		float seek = GazeInputModule.raycastPosition.x / GazeInputModule.raycastPosition.y;
-		int seektime = (int)((float)iDuration * seek);
+		int seektime = (int)(iDuration * seek);
 		// Seeking while paused also resumes playback and updates the play state and icon to match.
 		if (VideoManager.IsPaused()) {
 			VideoManager.Play();
@@ -442,11 +438,11 @@ public class ElrevanVideoControlBar : MonoBehaviour,IElrevanVideoControlBar {
 		else if (VideoManager.IsPlaying()) {
 			VideoManager.SeekTo(seektime);
 		}
-		fCurrentLokkTime = Time.realtimeSinceStartup + closeBarTimer;
-		bGazeSliderBarStarus2 = false;
-		bGazeSliderBarStarus = false;
-		bUpdatPassTimeThread2 = true;
-		bUpdatPassTimeThread = true;
+		fCloseBarTime = Time.realtimeSinceStartup + closeBarTimer;
+		bGazeSliderBarStatus2 = false;
+		bGazeSliderBarStatus = false;
+		bUpdatePassTimeThread2 = true;
+		bUpdatePassTimeThread = true;
 	}
 
 	public void ExitVideoControlBar() {
@@ -458,7 +454,7 @@ public class ElrevanVideoControlBar : MonoBehaviour,IElrevanVideoControlBar {
 	}
 
 	public void GazeFocus(bool b, GameObject obj) {
-		fCurrentLokkTime = Time.realtimeSinceStartup + closeBarTimer;
+		fCloseBarTime = Time.realtimeSinceStartup + closeBarTimer;
 		if (obj.name == "PlayPause") {
 			if (b) {
 				if (VideoManager.IsPlaying()) {
@@ -493,7 +489,7 @@ public class ElrevanVideoControlBar : MonoBehaviour,IElrevanVideoControlBar {
 	/// Saves position, layout and volume so the next scene's first-play setup can restore them;
 	/// SceneNO records which switch was made.
 	/// </summary>
-	public void ChangeVies() {
+	public void ChangeView() {
 		int seektime = (int)VideoManager.GetCurrentPosition();
 		PlayerPrefs.SetInt("SeekTime", seektime);
 		PlayerPrefs.SetInt("Set2D3D", (int)flag2d3d);
@@ -513,7 +509,7 @@ public class ElrevanVideoControlBar : MonoBehaviour,IElrevanVideoControlBar {
 	}
 
 	public void Change2D3D() {
-		fCurrentLokkTime = Time.realtimeSinceStartup + closeBarTimer;
+		fCloseBarTime = Time.realtimeSinceStartup + closeBarTimer;
 		// Steps to the next mode; func2d3d maps any value past TB back to NONE, so repeated
 		// presses cycle.
 		flag2d3d += 1;
@@ -564,7 +560,7 @@ public class ElrevanVideoControlBar : MonoBehaviour,IElrevanVideoControlBar {
 		if(mute==true) {
 			ClickMute();
 		}
-		fCurrentLokkTime = Time.realtimeSinceStartup + closeBarTimer;
+		fCloseBarTime = Time.realtimeSinceStartup + closeBarTimer;
 		vol = VideoManager.volume + vol;
 		vol = Mathf.Clamp01(vol);
 		VideoManager.volume = vol;
@@ -603,7 +599,7 @@ public class ElrevanVideoControlBar : MonoBehaviour,IElrevanVideoControlBar {
 	}
 
 	public void ClickMute() {
-		fCurrentLokkTime = Time.realtimeSinceStartup + closeBarTimer;
+		fCloseBarTime = Time.realtimeSinceStartup + closeBarTimer;
 		mute = !mute;
 		if (mute) {
 			volIcon.GetComponent<Image>().sprite = Resources.Load<Sprite>(VIDEO_CONTROLBAR_ICON_MUTE_SMALL);

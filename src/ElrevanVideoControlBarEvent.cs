@@ -89,7 +89,7 @@ public class ElrevanVideoControlBarEvent : MonoBehaviour {
 	}
 
 	public void changeView() {
-		videobarcallback.ChangeVies();
+		videobarcallback.ChangeView();
 	}
 	public void volup() {
 		videobarcallback.VolChange(0.05f);

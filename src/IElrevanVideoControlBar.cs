@@ -22,7 +22,7 @@ public interface IElrevanVideoControlBar {
 	void GazeFocus(bool b,GameObject obj);
 	void SeekTo ();
 	// Select mode
-	void ChangeVies();
+	void ChangeView();
 	// Mute sample
 	void VolChange(float vol);
 	//change 2d  or 3d
