@@ -40,8 +40,8 @@ public class ElrevanVideoControl : MonoBehaviour ,IElrevanVideoControl
 	/// Written only by ThumbnailThread, which is never started in this file.
 	/// </summary>
 	private static byte[][] thumbnails = new byte[18][];
-	private static th thttt=new th ();
-	private static GameObject[] viobj=new GameObject[6];
+	private static ThumbnailProgress thumbnailProgress=new ThumbnailProgress ();
+	private static GameObject[] thumbnailSlots=new GameObject[6];
 
 	private ElrevanVideoControl ()
 	{
@@ -92,13 +92,13 @@ public class ElrevanVideoControl : MonoBehaviour ,IElrevanVideoControl
 				
 		}
 	}
-	ThumbnailThread tread1;
-	public class th{
+	ThumbnailThread thumbnailThread;
+	public class ThumbnailProgress{
 		public bool pageOneOver;
 		public bool allOver;
 		public int index;
 		public int reserved;
-		public th(){
+		public ThumbnailProgress(){
 		pageOneOver=false;
 		allOver=false;
 		index=0;
@@ -116,7 +116,7 @@ public class ElrevanVideoControl : MonoBehaviour ,IElrevanVideoControl
 		public ThumbnailThread(string[] str  ,GameObject[] obj){
 
 			path=str;
-			viobj=obj;
+			thumbnailSlots=obj;
 		}
 
 
@@ -131,16 +131,16 @@ public class ElrevanVideoControl : MonoBehaviour ,IElrevanVideoControl
 				byte[] result = javaObj.Call<byte[]> ("getVideoThumbnail", new object[]{path[i]});
 				Texture2D tex = new Texture2D (100, 100);
 				if (tex.LoadImage (result)) {
-					viobj[i].GetComponent<RawImage>().texture =  tex;
+					thumbnailSlots[i].GetComponent<RawImage>().texture =  tex;
 					Debug.Log("videoSelects result Load Good :"+ i);
 				}else {
 					Debug.Log("videoSelects result Load Fail :"+ i);
 				}
 				thumbnails[i]=result;
-				thttt.index=i;
-				thttt.pageOneOver = true;
+				thumbnailProgress.index=i;
+				thumbnailProgress.pageOneOver = true;
 			}
-			thttt.pageOneOver=true;
+			thumbnailProgress.pageOneOver=true;
 			AndroidJNI.DetachCurrentThread ();
 		}
 
@@ -195,8 +195,6 @@ public class ElrevanVideoControl : MonoBehaviour ,IElrevanVideoControl
 						if (paths != ElrevanVideoButton.videoPaths) return;
 						Texture2D tex = new Texture2D (100, 100);
 						tex.LoadImage (result);
-						// The lambda captures i, and the loop may have moved on by the time it
-						// runs, so the slot updated can differ from the one intended.
 						videoSelects [i].GetComponent<RawImage> ().texture = tex;
 						return;
 					},true,true);
@@ -361,9 +359,7 @@ public class ElrevanVideoControl : MonoBehaviour ,IElrevanVideoControl
 	
 	public void StartVideo (string path)
 	{
-		string filepath = path; 
-
-		ElrevanVideoControlBarEvent.btest2 = false;
+		ElrevanVideoControlBarEvent.bGazeLeft = false;
 		PlayerPrefs.SetString ("videoPath", path);
 		PlayerPrefs.SetInt ("currentPage", ElrevanVideoButton.currentPage);
 		PlayerPrefs.SetInt ("SeekTime", 0);
@@ -385,15 +381,15 @@ public class ElrevanVideoControl : MonoBehaviour ,IElrevanVideoControl
 		// With one page or none, arrows and the counter are left unchanged.
 		if (videoPageList.totalpage > 1) {
 		if(i==0){//prev
-			int mi=ElrevanVideoButton.currentPage-1;
+			int page=ElrevanVideoButton.currentPage-1;
 			// Page 1 is the lower bound: the previous arrow hides there and the page never drops
 			// to 0.
-			if(mi<=1){
-				mi=1;
+			if(page<=1){
+				page=1;
 				prevPage.SetActive (false);
 				
 			}
-			ElrevanVideoButton.currentPage=mi;
+			ElrevanVideoButton.currentPage=page;
 			
 			if(videoPageList.totalpage>1){
 				nextPage.GetComponent<RawImage>().texture=nextGazeOut; 
@@ -401,13 +397,13 @@ public class ElrevanVideoControl : MonoBehaviour ,IElrevanVideoControl
 			}
 			pageUpdate ();
 		}else if(i==1){//next
-			int mi=ElrevanVideoButton.currentPage+1;
+			int page=ElrevanVideoButton.currentPage+1;
 			// Clamped to totalpage, and the next arrow hides on the last page.
-			if(mi>=videoPageList.totalpage){
-				mi=videoPageList.totalpage;
+			if(page>=videoPageList.totalpage){
+				page=videoPageList.totalpage;
 				nextPage.SetActive (false);
 			}
-			ElrevanVideoButton.currentPage=mi;
+			ElrevanVideoButton.currentPage=page;
 			
 			if(ElrevanVideoButton.currentPage >1){
 				prevPage.GetComponent<RawImage>().texture=prevGazeOut; 
@@ -441,7 +437,7 @@ public class ElrevanVideoControl : MonoBehaviour ,IElrevanVideoControl
 		}
 	}
 
-	void DrewOnGUI ()
+	void DrawOnGUI ()
 	{
 		AndroidJNI.AttachCurrentThread ();
 

@@ -8,8 +8,8 @@ public class ElrevanVideoControlBarEvent : MonoBehaviour {
 	public static IElrevanVideoControlBar videobarcallback;
 	GameObject focus;
 
-	public static bool bTest;
-	public static bool btest2;
+	public static bool bGazeToggle;
+	public static bool bGazeLeft;
 
 	void OnEnable() {
 
@@ -21,8 +21,8 @@ public class ElrevanVideoControlBarEvent : MonoBehaviour {
 
 	// Use this for initialization
 	void Start() {
-		bTest = true;
-		btest2 = false;
+		bGazeToggle = true;
+		bGazeLeft = false;
 	}
 
 	// Update is called once per frame
@@ -70,8 +70,8 @@ public class ElrevanVideoControlBarEvent : MonoBehaviour {
 	/// Toggles the bar on every second call only.
 	/// </summary>
 	public void videoManagerGaze() {
-		bTest = !bTest;
-		if (bTest) {
+		bGazeToggle = !bGazeToggle;
+		if (bGazeToggle) {
 			ClickTrigger();
 		}
 	}
@@ -81,11 +81,11 @@ public class ElrevanVideoControlBarEvent : MonoBehaviour {
 	/// again.
 	/// </summary>
 	public void videoManagerGazeIn() {
-		if (btest2) ClickTrigger();
-		btest2 = false;
+		if (bGazeLeft) ClickTrigger();
+		bGazeLeft = false;
 	}
 	public void videoManagerGazeOut() {
-		btest2 = true;
+		bGazeLeft = true;
 	}
 
 	public void changeView() {
