@@ -45,8 +45,8 @@ public class Elrevan2D3DCoontrol : MonoBehaviour {
             // Key 6 swaps eye masks without activating any screen, so only the culling changes.
             if (Input.GetKeyDown("6"))
             {
-                leftEye.GetComponent<CardboardEye>().toggleCullingMask = (LayerMask)LayerMask.GetMask("RightScreen");
-                rightEye.GetComponent<CardboardEye>().toggleCullingMask = (LayerMask)LayerMask.GetMask("LeftScreen");
+                leftEye.GetComponent<CardboardEye>().toggleCullingMask = LayerMask.GetMask("RightScreen");
+                rightEye.GetComponent<CardboardEye>().toggleCullingMask = LayerMask.GetMask("LeftScreen");
                 
             }
         }
@@ -64,8 +64,8 @@ public class Elrevan2D3DCoontrol : MonoBehaviour {
             screen3DTB.SetActive(false);
             // Each eye gets the mask of the opposite screen layer, matching the toggleCullingMask
             // field the SDK eye exposes.
-            leftEye.GetComponent<CardboardEye>().toggleCullingMask = (LayerMask)LayerMask.GetMask("RightScreen");
-            rightEye.GetComponent<CardboardEye>().toggleCullingMask = (LayerMask)LayerMask.GetMask("LeftScreen");
+            leftEye.GetComponent<CardboardEye>().toggleCullingMask = LayerMask.GetMask("RightScreen");
+            rightEye.GetComponent<CardboardEye>().toggleCullingMask = LayerMask.GetMask("LeftScreen");
             screen3DLR.SetActive(true);
             ElrevanDefines.ELREVAN_3D = true;
             // The stereo controller must refresh after the flag changes, or the cameras keep the
@@ -77,8 +77,8 @@ public class Elrevan2D3DCoontrol : MonoBehaviour {
             screen3DLR.SetActive(false);
             screen3DTB.SetActive(false);
             // A zero mask leaves both eyes seeing the same flat screen.
-            leftEye.GetComponent<CardboardEye>().toggleCullingMask = (LayerMask)0;
-            rightEye.GetComponent<CardboardEye>().toggleCullingMask = (LayerMask)0;
+            leftEye.GetComponent<CardboardEye>().toggleCullingMask = 0;
+            rightEye.GetComponent<CardboardEye>().toggleCullingMask = 0;
             screen2D.SetActive(true);
             ElrevanDefines.ELREVAN_3D = false;
             GameObject.FindObjectOfType<StereoController>().UpdateStereoValues();
@@ -87,8 +87,8 @@ public class Elrevan2D3DCoontrol : MonoBehaviour {
         {
             screen2D.SetActive(false);
             screen3DLR.SetActive(false);
-            leftEye.GetComponent<CardboardEye>().toggleCullingMask = (LayerMask)LayerMask.GetMask("RightScreen");
-            rightEye.GetComponent<CardboardEye>().toggleCullingMask = (LayerMask)LayerMask.GetMask("LeftScreen");
+            leftEye.GetComponent<CardboardEye>().toggleCullingMask = LayerMask.GetMask("RightScreen");
+            rightEye.GetComponent<CardboardEye>().toggleCullingMask = LayerMask.GetMask("LeftScreen");
             screen3DTB.SetActive(true);
             ElrevanDefines.ELREVAN_3D = true;
             GameObject.FindObjectOfType<StereoController>().UpdateStereoValues();

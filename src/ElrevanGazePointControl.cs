@@ -16,7 +16,7 @@ public class ElrevanGazePointControl : MonoBehaviour {
     public GameObject SlideControlObj;
     public GameObject SphereControlObj;
 
-    private MeshRenderer gazePointObjMeshRendere;
+    private MeshRenderer gazePointObjMeshRenderer;
     public GameObject centerScale;
     public GameObject recenterBtn;
     public bool centerOnce = true;
@@ -27,7 +27,7 @@ public class ElrevanGazePointControl : MonoBehaviour {
     public bool recenterBtnFlagOnce = false;
     // Use this for initialization
     void Start () {
-        gazePointObjMeshRendere = gazePointObj.GetComponent<MeshRenderer>(); 
+        gazePointObjMeshRenderer = gazePointObj.GetComponent<MeshRenderer>(); 
     }
 	
 	// Update is called once per frame
@@ -196,7 +196,7 @@ public class ElrevanGazePointControl : MonoBehaviour {
             if (centerOnce == false)
             {
                 centerBackOnce = false;
-                yield break; ;
+                yield break;
             }
 
             yield return new WaitForSeconds(0.03f);
@@ -221,7 +221,7 @@ public class ElrevanGazePointControl : MonoBehaviour {
             if (centerBackOnce == false)
             {
                 centerOnce = false;
-                yield break; ;
+                yield break;
             }
 
             yield return new WaitForSeconds(0.02f);
@@ -233,11 +233,11 @@ public class ElrevanGazePointControl : MonoBehaviour {
 
     void gazePointObjHide()
     {
-        gazePointObjMeshRendere.enabled = false;
+        gazePointObjMeshRenderer.enabled = false;
     }
     void gazePointObjShow()
     {
-        gazePointObjMeshRendere.enabled = true;
+        gazePointObjMeshRenderer.enabled = true;
     }
     void sphereControlShow()
     {
@@ -278,7 +278,7 @@ public class ElrevanGazePointControl : MonoBehaviour {
 
     bool gazePointObjStatus()
     {
-        return gazePointObjMeshRendere.enabled;
+        return gazePointObjMeshRenderer.enabled;
     }
     public void SelectMode(SelectControl.SHOWMODE mode)
     {

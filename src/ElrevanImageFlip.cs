@@ -22,17 +22,17 @@ public class ElrevanImageFlip : MonoBehaviour {
         // Only the Y flip is tracked; isFilpY reflects how many Y flips have happened, odd or
         // even.
         isFilpY = !isFilpY;
-        Vector3 objSca = gameObject.transform.localScale;
-        objSca = new Vector3(objSca.x, objSca.y * -1, objSca.z);
-        gameObject.transform.localScale = objSca;
+        Vector3 scale = gameObject.transform.localScale;
+        scale = new Vector3(scale.x, scale.y * -1, scale.z);
+        gameObject.transform.localScale = scale;
 
     }
 
     public void ClickFlipX()
     {
         Debug.Log("Filp X");
-        Vector3 objSca = gameObject.transform.localScale;
-        objSca = new Vector3(objSca.x*-1, objSca.y, objSca.z);
-        gameObject.transform.localScale = objSca;
+        Vector3 scale = gameObject.transform.localScale;
+        scale = new Vector3(scale.x*-1, scale.y, scale.z);
+        gameObject.transform.localScale = scale;
     }
 }

@@ -15,8 +15,8 @@ public class ElrevanQualityControl : MonoBehaviour {
     bool CountFPSflag = false;
     float CountFPS;
     int CountNumber;
-    bool AutoQulityUpdateFlag;
-    bool AutoQulityUpdateStart;
+    bool AutoQualityUpdateFlag;
+    bool AutoQualityUpdateStart;
     /// <summary>
     /// The automatic mode aims to keep the smoothed frame rate at or above this value.
     /// </summary>
@@ -84,28 +84,28 @@ public class ElrevanQualityControl : MonoBehaviour {
                     FrameScanTime = FastScanTime;
                 }
                 CountFPSflag = false;
-                AutoQulityUpdateStart = true;
+                AutoQualityUpdateStart = true;
             }
         }
         
         // Only one scan coroutine starts per request, because the start flag is cleared right
         // after.
-        if (AutoQulityUpdateFlag == true && AutoQulityUpdateStart)
+        if (AutoQualityUpdateFlag == true && AutoQualityUpdateStart)
         {
             
-            StartCoroutine("AutoQulityUpdate");
+            StartCoroutine("AutoQualityUpdate");
 
-            AutoQulityUpdateStart = false;
+            AutoQualityUpdateStart = false;
         }
 
     }
 
-    IEnumerator AutoQulityUpdate()
+    IEnumerator AutoQualityUpdate()
     {
  
         yield return new WaitForSeconds(FrameScanTime);
         
-        if (AutoQulityUpdateFlag == true)
+        if (AutoQualityUpdateFlag == true)
         {
             
             float fps = 1.0f / deltaTime;
@@ -122,7 +122,7 @@ public class ElrevanQualityControl : MonoBehaviour {
                     FrameScanTime = FastScanTime;
                     ChangeQuality(QUALITY_CHANGE.QUALITY_UP);
                 }
-                AutoQulityUpdateStart = true;
+                AutoQualityUpdateStart = true;
             }
             else if( fps >= (AutoFramRate-1))
             {
@@ -134,7 +134,7 @@ public class ElrevanQualityControl : MonoBehaviour {
             {
                 FrameScanTime = FastScanTime;
                 ChangeQuality(QUALITY_CHANGE.QUALITY_DOWN);
-                AutoQulityUpdateStart = true;
+                AutoQualityUpdateStart = true;
             }
         }
         
@@ -157,25 +157,25 @@ public class ElrevanQualityControl : MonoBehaviour {
             // can no longer help.
             if (Cardboard.SDK.StereoScreenScale < 0.61f)
             {
-                AutoQulityUpdateFlag = false;
+                AutoQualityUpdateFlag = false;
             }
         }
         else if (change == QUALITY_CHANGE.QUALITY_STANDARD)
         {
             // Picking a fixed level turns off automatic tuning so it cannot override the choice.
-            AutoQulityUpdateFlag = false;
+            AutoQualityUpdateFlag = false;
             Cardboard.SDK.StereoScreenScale = 1f;
             GameObject.FindObjectOfType<StereoController>().UpdateStereoValues();
         }
         else if (change == QUALITY_CHANGE.QUALITY_SMOOTH)
         {
-            AutoQulityUpdateFlag = false;
+            AutoQualityUpdateFlag = false;
             Cardboard.SDK.StereoScreenScale = 0.8f;
             GameObject.FindObjectOfType<StereoController>().UpdateStereoValues();
         }
         else if (change == QUALITY_CHANGE.QUALITY_SPEED)
         {
-            AutoQulityUpdateFlag = false;
+            AutoQualityUpdateFlag = false;
             Cardboard.SDK.StereoScreenScale = 0.6f;
             GameObject.FindObjectOfType<StereoController>().UpdateStereoValues();
         }
@@ -188,10 +188,10 @@ public class ElrevanQualityControl : MonoBehaviour {
             FrameScanTime = 0.6f;
             CountFPS = 0;
             // A scan still waiting or counting from an earlier Auto ends, so only one loop runs.
-            StopCoroutine("AutoQulityUpdate");
+            StopCoroutine("AutoQualityUpdate");
             CountFPSflag = false;
-            AutoQulityUpdateFlag = true;
-            AutoQulityUpdateStart = true;
+            AutoQualityUpdateFlag = true;
+            AutoQualityUpdateStart = true;
         }
     }
 

@@ -11,11 +11,11 @@ public class ElrevanVideoSetupPage : MonoBehaviour {
 	}
 
 	void OnEnable() {
-		int qulity = PlayerPrefs.GetInt("Setting_Qulity", 3);
+		int quality = PlayerPrefs.GetInt("Setting_Qulity", 3);
 		// Stored quality values start at 2, mapping onto toggles 0..3; unset reads as 3, the
 		// default that the player's first-play setup stores.
-		QulitySet[qulity - 2].isOn = true;
-		Debug.Log("QulityUI SET : " + qulity);
+		QulitySet[quality - 2].isOn = true;
+		Debug.Log("QulityUI SET : " + quality);
 	}
 
 	// Update is called once per frame

@@ -47,11 +47,8 @@ public class test_ImagesSelect : MonoBehaviour {
 		// loader in this class.
 		GetJavaObject().Call("setContext", new object[] { activityContext}); 
 		GetJavaObject().Call("proProcessImagesPath");
-		string[] ImagesPath = GetJavaObject().Call<string[]> ("getImagesPath");
-		Debug.Log ("Images Number : " + ImagesPath.Length);
-
-
-		ImagesPathString = ImagesPath;
+		ImagesPathString = GetJavaObject().Call<string[]> ("getImagesPath");
+		Debug.Log ("Images Number : " + ImagesPathString.Length);
 
 		totalThumbPic = 0;
 		totalNoThumbPic = 0;
